@@ -1,0 +1,14 @@
+#!/usr/bin/env bash
+# Installs what a new machine lacks (as root), builds, and runs every test under Xvfb.
+set -euo pipefail
+cd "$(dirname "$0")"
+need=""
+for p in mono-devel libmono-system-windows-forms4.0-cil xvfb xauth; do
+    dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
+done
+if [ -n "$need" ]; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need
+fi
+dotnet build tests/FlashLoader.Tests
+xvfb-run -a dotnet test --no-build tests/FlashLoader.Tests
