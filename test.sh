@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
-# Installs what a new machine lacks (as root), builds, and runs every test under Xvfb.
+# Installs what a new machine lacks (as root), builds, and runs every test under Xvfb,
+# over the cable of stubs/cable.sh.
 set -euo pipefail
 cd "$(dirname "$0")"
 need=""
-for p in mono-devel libmono-system-windows-forms4.0-cil xvfb xauth; do
+for p in mono-devel libmono-system-windows-forms4.0-cil xvfb xauth socat gcc; do
     dpkg -s "$p" >/dev/null 2>&1 || need="$need $p"
 done
 if [ -n "$need" ]; then
@@ -11,4 +12,5 @@ if [ -n "$need" ]; then
     DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need
 fi
 dotnet build tests/FlashLoader.Tests
-xvfb-run -a dotnet test --no-build tests/FlashLoader.Tests
+source stubs/cable.sh
+xvfb-run -a env LD_PRELOAD="$MODEMLINES" dotnet test --no-build tests/FlashLoader.Tests
