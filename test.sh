@@ -13,4 +13,7 @@ if [ -n "$need" ]; then
 fi
 dotnet build tests/FlashLoader.Tests
 source stubs/cable.sh
-xvfb-run -a env LD_PRELOAD="$MODEMLINES" dotnet test --no-build tests/FlashLoader.Tests
+# The tests' user settings go to a folder of their own, not the user's.
+settings="$PWD/tests/FlashLoader.Tests/bin/user-settings"
+rm -rf "$settings"
+xvfb-run -a env LD_PRELOAD="$MODEMLINES" XDG_DATA_HOME="$settings" dotnet test --no-build tests/FlashLoader.Tests

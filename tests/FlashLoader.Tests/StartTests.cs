@@ -21,5 +21,22 @@ namespace FlashLoader.Tests
                 Assert.Equal("57600", ui.Get(() => ui.Find<ComboBox>("cmbBaudRate").Text));
             }
         }
+
+        [Fact]
+        public void BaudRateChosenBeforeClosingComesBackAtTheNextStart()
+        {
+            Settings.Default.BaudRate = 115200;
+            Settings.Default.Save();
+            using (FormDriver ui = new FormDriver())
+            {
+                ui.Get(() => ui.Find<ComboBox>("cmbBaudRate").SelectedItem = "9600");
+            }
+            // Read back from user.config, as the next start does.
+            Settings.Default.Reload();
+            using (FormDriver ui = new FormDriver())
+            {
+                Assert.Equal("9600", ui.Get(() => ui.Find<ComboBox>("cmbBaudRate").Text));
+            }
+        }
     }
 }
