@@ -4,7 +4,6 @@
 # the library to preload into whatever opens either end as a serial port.
 gcc -shared -fPIC -o stubs/modemlines.so stubs/modemlines.c -ldl
 MODEMLINES="$PWD/stubs/modemlines.so"
-rm -f /dev/ttyUSB0 /tmp/loader-tty
 socat pty,raw,echo=0,link=/dev/ttyUSB0 pty,raw,echo=0,link=/tmp/loader-tty &
 trap 'kill $(jobs -p) 2>/dev/null; wait' EXIT
 while [ ! -e /dev/ttyUSB0 ] || [ ! -e /tmp/loader-tty ]; do sleep 0.1; done

@@ -28,6 +28,7 @@ namespace FlashLoader.Tests
                 Form.Shown += (s, e) => shown.Set();
                 Application.Run(Form);
             });
+            thread.IsBackground = true;
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             Assert.True(shown.WaitOne(20000), "Form2 was not shown");
