@@ -81,7 +81,7 @@ namespace protocol3KSim
             
             try
             {
-                logStack = new string[10000];  
+                logStack = new string[UInt16.MaxValue + 1];  
 
                 CrsDelegate = new SetCursorCallback(Set_cursor);
                 pbDelegate = new SetPbCallback(set_pb); 
@@ -277,7 +277,7 @@ namespace protocol3KSim
                     // for each file.
                     pckId++;
 
-                    arrId = pckId - 1;
+                    arrId = (UInt16)(pckId - 1);
 
                     // The checksum covers the 4-byte header plus payload; size already includes
                     // the header here. With a 500-byte read, bytes 0..503 are checked and the CRC
@@ -324,10 +324,8 @@ namespace protocol3KSim
             catch (Exception Ex)
             {
                 MessageBox.Show(this, Ex.Message);
-                return; 
             }
-            // This marks the end so the next timer tick can restore the UI. It is skipped when an
-            // exception returns early, which leaves the controls disabled.
+            // This marks the end so the next timer tick can restore the UI, after an error too.
             m_type = MsgType.END_BIN_MSG;
             br.Close(); 
 
@@ -353,7 +351,10 @@ namespace protocol3KSim
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 if (f_type == FileType.TEXT_FILE)
+                {
                     sr = new StreamReader(openFileDialog1.FileName);
+                    br = new BinaryReader(sr.BaseStream);
+                }
                 else
                     br = new BinaryReader(File.Open(openFileDialog1.FileName, FileMode.Open));
                 
@@ -373,9 +374,9 @@ namespace protocol3KSim
                 // use 1.
                 one_step = Math.Max(1, (sz + pbrCom.Maximum - 1) / pbrCom.Maximum);
              
+                Cursor = Cursors.WaitCursor;
                 // This call blocks until the whole file is sent or the transfer fails.
                 SendBinFile();
-                Cursor = Cursors.WaitCursor;
             }
         }
 

@@ -3,7 +3,9 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using protocol3KSim;
 using Xunit;
 
 namespace FlashLoader.Tests
@@ -73,8 +75,11 @@ namespace FlashLoader.Tests
             }
         }
 
-        [Fact]
-        public void SendsAFileInPacketsThatTheLoaderStoresWhole()
+        [Theory]
+        [InlineData(null)]
+        // No control offers the text-file send: its handler is called as a control's click would.
+        [InlineData("btnText_Click")]
+        public void SendsAFileInPacketsThatTheLoaderStoresWhole(string handler)
         {
             byte[] data = new byte[1234];
             string file = BinaryFile(data);
@@ -83,7 +88,10 @@ namespace FlashLoader.Tests
             {
                 OpenPort(ui);
                 ui.WaitFor(() => ui.Find<Button>("BtnSendBinFile").Enabled, 10, "Ready");
-                ui.Click("BtnSendBinFile");
+                if (handler == null)
+                    ui.Click("BtnSendBinFile");
+                else
+                    ui.Do(() => typeof(Form2).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ui.Form, new object[] { null, EventArgs.Empty }));
                 ui.AnswerFileDialog(file);
                 ui.WaitFor(() => ui.Find<Button>("btnOpenPort").Text == "Open Port", 30, "the port to close");
 
