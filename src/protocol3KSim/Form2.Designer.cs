@@ -147,7 +147,7 @@ namespace protocol3KSim {
             this.MaximizeBox = false;
             this.Name = "Form2";
             this.Text = "FlashLoader V1.3";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form2_FormClosing);
             this.Load += new System.EventHandler(this.Form2_Load);
             this.gbCom.ResumeLayout(false);
             this.ResumeLayout(false);

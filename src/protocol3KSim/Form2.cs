@@ -150,7 +150,7 @@ namespace protocol3KSim
         /// <summary>
         /// Called when the application is closing
         /// </summary>
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void Form2_FormClosing(object sender, FormClosingEventArgs e)
         {
             //save current state of the application
             SaveSettings();
