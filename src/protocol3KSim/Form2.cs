@@ -260,7 +260,7 @@ namespace protocol3KSim
                     // The payload starts at offset 4 so the header can be filled in front of it.
                     // At end of file this returns 0, which still sends one header-only packet with
                     // length 0 before the loop ends.
-                    cnt = br.Read(BinMsg, 4, NUM_BYTES_PER_SEND);
+                    cnt = br.Read(BinMsg, RX_PCK_HEADER_SIZE, NUM_BYTES_PER_SEND);
 
                     size = (UInt16)cnt;
 
