@@ -237,7 +237,7 @@ namespace protocol3KSim
         {
             int cnt = 1;
             int arrId; 
-            byte[] l = new byte[2]; 
+            byte[] crc = new byte[2]; 
             
             DateTime crtTime;
             DateTime endTime;
@@ -282,11 +282,11 @@ namespace protocol3KSim
                     // The checksum covers the 4-byte header plus payload; size already includes
                     // the header here. With a 500-byte read, bytes 0..503 are checked and the CRC
                     // lands at 504 and 505.
-                    l = crc16.ComputeChecksumBytes(BinMsg, 0, size);
+                    crc = crc16.ComputeChecksumBytes(BinMsg, 0, size);
                     // The CRC goes out high byte first, unlike the id and length fields, which are
                     // low byte first.
-                    BinMsg[size] = l[1];      // MSB
-                    BinMsg[size + 1] = l[0];  // LSB
+                    BinMsg[size] = crc[1];      // MSB
+                    BinMsg[size + 1] = crc[0];  // LSB
 
                     // Save the last response received before this packet.
                     logStack[arrId] = dataRec;
